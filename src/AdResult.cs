@@ -1,0 +1,6 @@
+public enum AdResult
+{
+    Success,
+    Failure,
+    Unknown
+}

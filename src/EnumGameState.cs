@@ -1,0 +1,11 @@
+public enum EnumGameState
+{
+    Main,
+    Garden,
+    Pond,
+    WaterWheel,
+    Temple,
+    InsideTemple,
+    StartZenPractice,
+    Watch
+}

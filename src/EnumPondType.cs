@@ -1,0 +1,8 @@
+public enum EnumPondType
+{
+    Koi,
+    Turtle,
+    Snails,
+    Frog,
+    DragonFly
+}

@@ -1,0 +1,1 @@
+public delegate void GameStateChangedEventHandler(EnumGameState oldState, EnumGameState newState);

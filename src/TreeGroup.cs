@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// One tree with its own energy. The energy is clamped to TreeManager's limit and saved on every
+/// change.
+/// </summary>
+public class TreeGroup : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject _EnergySoundEffect;
+
+    [SerializeField]
+    private int _id;
+
+    [SerializeField]
+    private ParticleSystem _plantEnergyParticle;
+    
+
+    [SerializeField]
+    private Animator _flyTreeAni;
+
+    private int _plantEnergy = 0;
+
+    public int ID => _id;
+
+    public bool CanCrop => _plantEnergy > 0;
+
+    public int PlantEnergy
+    {
+        get => _plantEnergy;
+        private set
+        {
+            // At tree level 0 the limit is 0, so any value is stored as 0.
+            _plantEnergy = Mathf.Min(value, Singleton<TreeManager>.Instance.PlantEnergyLimit);
+            CheckPlantEnergyParticle();
+
+            // IDs start at 1 to match levels, while save slots are zero-based.
+            DataManager.SetTreePlantEnergy(_id - 1, _plantEnergy);
+        }
+    }
+
+    public void Setup()
+    {
+        bool isUnlock = DataManager.TreeIsUnlock(_id);
+        gameObject.SetActive(isUnlock);
+
+        // Loading through the setter clamps the saved energy. TreeManager sets its level before it
+        // calls this.
+        PlantEnergy = DataManager.GetTreePlantEnergy(_id - 1);
+
+        CheckPlantEnergyParticle();
+    }
+
+    public void CheckPlantEnergyParticle()
+    {
+        SetPlantEnergy(CanCrop);
+    }
+
+    private void SetPlantEnergy(bool active)
+    {
+        if (active) _plantEnergyParticle.Play();
+        else _plantEnergyParticle.Stop();
+    }
+
+    public void AddEnergy(int energy)
+    {
+        PlantEnergy += energy;
+    }
+
+    public void Crop()
+    {
+        if (!CanCrop) return;
+
+        // Trees use slot 3 of these arrays.
+        Singleton<EnergyManager>.Instance.plantEnergyCrop[3] = true;
+        Singleton<EnergyManager>.Instance.plantEnergyIncreased[3] = PlantEnergy;
+        Singleton<EnergyManager>.Instance.PlantEnergy += PlantEnergy;
+        // PlantEnergy must be read above before it is zeroed here.
+        PlantEnergy = 0;
+
+        StartCoroutine(playFlyTreeAni());
+    }
+    IEnumerator playFlyTreeAni()
+    {
+        _flyTreeAni.gameObject.SetActive(true);
+        _flyTreeAni.Play("flyTree");
+        yield return new WaitForSeconds(6f);
+        // The fly effect stays visible for 6 seconds.
+        _flyTreeAni.gameObject.SetActive(false);
+
+        StopCoroutine(playFlyTreeAni());
+    }
+
+    public void Grow(Action callback = null)
+    {
+        gameObject.SetActive(true);
+        transform.localScale = Vector3.zero;
+        Singleton<SimpleAnimtor>.Instance.PlayGrowAnim(transform, 0.1f, () =>
+        {
+            CheckPlantEnergyParticle();
+            callback?.Invoke();
+        });
+    }
+
+    private void OnMouseDown()
+    {
+        // Taps that land on UI are ignored.
+        if (EventSystem.current.IsPointerOverGameObject()) return;
+
+        Crop();
+
+        AudioManager.Instance.RandomPlay();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class flyReedParticle : MonoBehaviour {
+
+    [SerializeField]
+    private Transform collectPowerPoint;
+
+	void Update () {
+        // Each frame it covers 5 * deltaTime of the remaining distance, so it slows as it nears
+        // the point.
+        this.transform.position = Vector3.Slerp(this.transform.position, collectPowerPoint.transform.position, 5f * Time.deltaTime);
+	}
+}
