@@ -89,8 +89,9 @@ public class DragonFly : MonoBehaviour
         // animation.
         if (_path == null) return;
 
-        // It moves in world space along its forward axis at _moveSpeed units per second.
-        transform.Translate(transform.forward * deltaTime * _moveSpeed, Space.World);
+        // It moves in world space along its up axis, which its Z turn points at the destination, at
+        // _moveSpeed units per second.
+        transform.Translate(transform.up * deltaTime * _moveSpeed, Space.World);
 
         // 接近目標
 

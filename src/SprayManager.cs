@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SprayDefine : MonoBehaviour
+public class SprayManager : Singleton<SprayManager>
 {
     ParticleSystem ps;
     
@@ -22,6 +22,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 1f;
         mmStartSize.constantMax = 5f;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
@@ -42,6 +44,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 5f;
         mmStartSize.constantMax = 6f;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
@@ -62,6 +66,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 5;
         mmStartSize.constantMax = 12;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
@@ -82,6 +88,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 10f;
         mmStartSize.constantMax = 12f;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
@@ -102,6 +110,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 12f;
         mmStartSize.constantMax = 20f;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
@@ -121,6 +131,8 @@ public class SprayDefine : MonoBehaviour
         mm.startSpeed = 10f;
         mmStartSize.constantMin = 12f;
         mmStartSize.constantMax = 30f;
+        mm.startLifetime = mmStartLifetime;
+        mm.startSize = mmStartSize;
         mm.maxParticles = 1000;
         ParticleSystem.EmissionModule e = ps.emission;
         e.enabled = true;
