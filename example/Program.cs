@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host: builds the scene, runs its first frame, then reads one command a line and prints what a
@@ -97,7 +98,7 @@ public static class Program
     {
         string text = Shown(group.gameObject) + ", energy " + energy;
         if (scene.EnergyParticles.TryGetValue(group, out ParticleSystem particle)) text += ", particle " + (particle.isPlaying ? "on" : "off");
-        if (scene.FlyEffects.TryGetValue(group, out Animator fly) && fly.gameObject.activeSelf) text += ", fly effect " + fly.state;
+        if (scene.FlyEffects.TryGetValue(group, out Animator fly) && fly.gameObject.activeSelf) text += ", fly effect shown";
         return text;
     }
 
@@ -119,10 +120,7 @@ public static class Program
             look[reed.name] = Shown(reed.gameObject) + ", particle " + (scene.EnergyParticles[reed].isPlaying ? "on" : "off")
                 + ", tilt " + F(Mathf.Atan2(-up.x, up.y) * Mathf.Rad2Deg);
         }
-        foreach (Transform particle in scene.ReedFlyParticles)
-        {
-            look[particle.name] = "distance to collect point " + F(Vector3.Distance(particle.position, scene.CollectPoint.position));
-        }
+        look["reed fly particles from collect point"] = string.Join(", ", scene.ReedFlyParticles.ConvertAll(p => F(Vector3.Distance(p.position, scene.CollectPoint.position))));
         foreach (SakuraGroup group in scene.Sakuras) look[group.name] = Group(scene, group, group.PlantEnergy);
         foreach (TreeGroup group in scene.Trees) look[group.name] = Group(scene, group, group.PlantEnergy);
         look["wheel"] = "power " + F(WaterWheel.Instance.CurPower) + " of " + F(WaterWheel.Instance.Capacity) + ", water per second " + F(WaterWheel.Instance.WaterEnergyPerSecond)
@@ -140,11 +138,9 @@ public static class Program
         Mesh mesh = scene.Quad.mesh;
         look["quad"] = mesh == null ? "no mesh" : mesh.vertices.Length + " vertices, " + mesh.triangles.Length / 3 + " triangles, " + mesh.normals.Length + " normals";
         look["sound"] = scene.Audio.isPlaying ? scene.Audio.clip.name : "none";
-        for (int i = 0; i < scene.PlantTexts.Count; i++)
-        {
-            look["plant number " + i] = scene.PlantTexts[i].gameObject.activeSelf ? scene.PlantTexts[i].text : "hidden";
-            look["fish number " + i] = scene.FishTexts[i].gameObject.activeSelf ? scene.FishTexts[i].text : "hidden";
-        }
+        List<Text> numbers = scene.PlantTexts.FindAll(t => t.gameObject.activeSelf);
+        numbers.AddRange(scene.FishTexts.FindAll(t => t.gameObject.activeSelf));
+        look["numbers"] = string.Join(", ", numbers.ConvertAll(t => t.name + " " + t.text));
         return look;
     }
 }

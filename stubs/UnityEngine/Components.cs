@@ -78,8 +78,6 @@ namespace UnityEngine
 
             public bool enabled { get => _system._emissionEnabled; set => _system._emissionEnabled = value; }
             public MinMaxCurve rateOverTime { get => _system._rateOverTime; set => _system._rateOverTime = value; }
-            public Burst[] bursts => _system._bursts;
-
             public void SetBursts(Burst[] bursts) => _system._bursts = (Burst[])bursts.Clone();
         }
 
@@ -96,10 +94,9 @@ namespace UnityEngine
 
     public sealed class Animator : Behaviour
     {
-        /// <summary>The state last played.</summary>
-        public string state { get; private set; }
-
-        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName)
+        {
+        }
     }
 
     public sealed class SpriteRenderer : Component

@@ -80,11 +80,6 @@ namespace UnityEngine
             PointerOverUI = false;
         }
 
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour behaviour in ActiveBehaviours()) Send(behaviour, "OnApplicationPause", paused);
-        }
-
         /// <summary>OnApplicationQuit on every active behaviour, then the prefs are saved.</summary>
         public static void Quit()
         {

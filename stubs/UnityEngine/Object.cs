@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public virtual string name { get => _name; set => _name = value; }
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent);
 
         public override string ToString() => name;
@@ -148,8 +146,6 @@ namespace UnityEngine
             get => _parent == null ? localRotation : _parent.rotation * localRotation;
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-
-        public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
 
