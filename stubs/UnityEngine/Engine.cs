@@ -226,7 +226,6 @@ namespace UnityEngine
         internal static double elapsed;
 
         public static float deltaTime { get; internal set; }
-        public static float time => (float)elapsed;
         public static int frameCount { get; internal set; }
     }
 
