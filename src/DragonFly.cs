@@ -19,6 +19,7 @@ public class DragonFly : MonoBehaviour
     private PondPointGroup _path;
     private Vector3 _destination;
     private bool _inMoving;
+    private bool _inRotating;
 
     [SerializeField]
     private float _moveSpeed = 1f; // 移動速度/ 秒
@@ -38,6 +39,8 @@ public class DragonFly : MonoBehaviour
 
     private void NextDestination()
     {
+        // There is no path until the grow animation ends.
+        if (_path == null) return;
         _destination = _path.GetNextPoint();
 
         Vector3 a = transform.position;
@@ -58,6 +61,7 @@ public class DragonFly : MonoBehaviour
         // 旋转
         float t = 0;
         float duration = 0.25f;
+        _inRotating = true;
 
         Quaternion startRot = transform.localRotation;
         Quaternion endRot = Quaternion.Euler(0f, 0f, angle); // Z 轴向上
@@ -70,6 +74,7 @@ public class DragonFly : MonoBehaviour
         }
 
         transform.localRotation = endRot;
+        _inRotating = false;
 
         // Movement only starts once the turn has finished.
         _inMoving = true;
@@ -147,8 +152,8 @@ public class DragonFly : MonoBehaviour
             return;
         }
 
-        // Taps made while it is flying are ignored.
-        if (_inMoving) return;
+        // Taps made while it turns or flies are ignored.
+        if (_inMoving || _inRotating) return;
 
         NextDestination();
     }

@@ -49,6 +49,7 @@ public class MushroomGroup : MonoBehaviour
 
     public void AddEnergy(int energy)
     {
+        if (!DataManager.MushroomIsUnlock(_id)) return;
         PlantEnergy += energy;
     }
 

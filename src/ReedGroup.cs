@@ -66,6 +66,7 @@ public class ReedGroup : MonoBehaviour
 
     public void AddEnergy(int energy)
     {
+        if (!System.Array.Exists(_reeds, reed => DataManager.ReedIsUnlock(reed.ID))) return;
         PlantEnergy += energy;
     }
 

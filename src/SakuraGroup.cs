@@ -68,6 +68,7 @@ public class SakuraGroup : MonoBehaviour
 
     public void AddEnergy(int energy)
     {
+        if (!DataManager.SakuraIsUnlock(_id)) return;
         PlantEnergy += energy;
     }
 

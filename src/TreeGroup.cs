@@ -68,6 +68,7 @@ public class TreeGroup : MonoBehaviour
 
     public void AddEnergy(int energy)
     {
+        if (!DataManager.TreeIsUnlock(_id)) return;
         PlantEnergy += energy;
     }
 

@@ -10,7 +10,7 @@ public class WaterWheel : Singleton<WaterWheel>
     [SerializeField, Tooltip("每秒減少的Power")]
     float _reducePowerPerSecond = 3f;
     [SerializeField, Tooltip("旋轉速度")]
-    float _rotateSpeed = 5f;
+    float _rotateSpeed = 300f;
     [SerializeField, Tooltip("最小增加的Power")]
     int _minAddPowerValue = 2;
     [SerializeField, Tooltip("Power狀態")]
@@ -92,7 +92,7 @@ public class WaterWheel : Singleton<WaterWheel>
     void Rotate(float deltaTime)
     {
         _rotateSpeedFactor = Mathf.Lerp (_rotateSpeedFactor,PowerPercent,deltaTime);
-        CacheTF.Rotate(0, 0, _rotateSpeed * _rotateSpeedFactor);
+        CacheTF.Rotate(0, 0, _rotateSpeed * _rotateSpeedFactor * deltaTime);
     }
 
     void ReducePower(float deltaTime)

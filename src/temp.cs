@@ -20,11 +20,11 @@ public class temp : MonoBehaviour
         };
         m.uv = new Vector2[]{
             new Vector2 (0,0),
-            new Vector2 (0,1),
+            new Vector2 (1,0),
             new Vector2(1,1),
-            new Vector2 (1,0)
+            new Vector2 (0,1)
         };
-        m.triangles = new int[] { 0, 1, 2, 0, 2, 3};
+        m.triangles = new int[] { 0, 2, 1, 0, 3, 2};
         m.RecalculateNormals();
         return m;
     }

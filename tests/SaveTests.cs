@@ -22,7 +22,7 @@ public class SaveTests
         scene = Play.Restart();
         Assert.Equal((1, 1, 1, 1), (MushroomManager.Instance.MushroomLevel, ReedManager.Instance.ReedLevel, DataManager.DragonFlyLevel, WaterWheel.Instance.CapacityLevel));
         Assert.Equal((10, 10), (EnergyManager.Instance.PlantEnergy, EnergyManager.Instance.FishEnergy));
-        Assert.Equal((0, 10, 10), (scene.Mushrooms[0].PlantEnergy, scene.ReedGroups[0].PlantEnergy, scene.ReedGroups[1].PlantEnergy));
+        Assert.Equal((0, 10, 0), (scene.Mushrooms[0].PlantEnergy, scene.ReedGroups[0].PlantEnergy, scene.ReedGroups[1].PlantEnergy));
         Assert.Equal(water, EnergyManager.Instance.WaterEnergy, 0.1f);
         Assert.Equal(power, WaterWheel.Instance.CurPower, 0.1f);
         Assert.Equal(150f, WaterWheel.Instance.Capacity);

@@ -39,8 +39,10 @@ public class VisualTests
         Mesh mesh = scene.Quad.mesh;
         Assert.Equal(4, mesh.vertices.Length);
         Assert.Equal(new Vector3(2f, 1f, 0f), mesh.vertices[2]);
-        Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, mesh.triangles);
-        Assert.All(mesh.normals, n => Assert.Equal(1f, Math.Abs(n.z)));
+        // The texture's u runs along x, and the faces point at a camera on the negative z side.
+        Assert.Equal(new Vector2(1f, 0f), mesh.uv[1]);
+        Assert.Equal(new Vector2(0f, 1f), mesh.uv[3]);
+        Assert.All(mesh.normals, n => Assert.Equal(-1f, n.z));
     }
 
     [Fact]

@@ -39,18 +39,8 @@ namespace UnityEngine
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
-        /// <summary>Turns the direction spherically and moves the length linearly; t is clamped to [0, 1].</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float lengthA = a.magnitude, lengthB = b.magnitude;
-            if (lengthA < 1e-5f || lengthB < 1e-5f) return a + (b - a) * t;
-            float omega = (float)Math.Acos(Math.Clamp(Dot(a / lengthA, b / lengthB), -1f, 1f));
-            float sin = (float)Math.Sin(omega);
-            if (sin < 1e-5f) return a + (b - a) * t;
-            Vector3 dir = a / lengthA * ((float)Math.Sin((1f - t) * omega) / sin) + b / lengthB * ((float)Math.Sin(t * omega) / sin);
-            return dir * (lengthA + (lengthB - lengthA) * t);
-        }
+        /// <summary>t is clamped to [0, 1].</summary>
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
         public override string ToString() =>
             string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
