@@ -236,7 +236,7 @@ public sealed class GameScene
     {
         GameObject quad = Make("quad");
         Quad = quad.AddComponent<MeshFilter>();
-        temp mesh = quad.AddComponent<temp>();
+        QuadMesh mesh = quad.AddComponent<QuadMesh>();
         mesh.width = 2f;
         mesh.height = 1f;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class temp : MonoBehaviour
+public class QuadMesh : MonoBehaviour
 {
     public float width;
     public float height;
