@@ -135,10 +135,10 @@ public class DragonFly : MonoBehaviour
 
     private IEnumerator _playDragonFlyEnergyParticle()
     {
-        _DragonFlyEnergyParticle.gameObject.SetActive(true);
+        _DragonFlyEnergyParticle.SetActive(true);
         // The energy particle is shown for 6 seconds.
         yield return new WaitForSeconds(6f);
-        _DragonFlyEnergyParticle.gameObject.SetActive(false);
+        _DragonFlyEnergyParticle.SetActive(false);
     }
 
     private void OnMouseDown()

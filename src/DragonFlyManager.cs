@@ -30,8 +30,7 @@ public class DragonFlyManager : IPondManager
         for (int i = 0; i < Level; i++)
         {
             DragonFly dragonFly = CreateDragonfly();
-            PondPointGroup _path = Pond.Instance.GetPondPoints();
-            dragonFly.SetPath(_path);
+            dragonFly.SetPath(Pond.Instance.GetPondPoints());
         }
     }
 
@@ -62,8 +61,7 @@ public class DragonFlyManager : IPondManager
             Singleton<GameManager>.Instance.State = EnumGameState.Pond;
             // The path is set only after the grow animation, so the dragonfly cannot fly during
             // the watch.
-            PondPointGroup _path = Pond.Instance.GetPondPoints();
-            dragonfly.SetPath(_path);
+            dragonfly.SetPath(Pond.Instance.GetPondPoints());
         });
     }
 
@@ -78,14 +76,14 @@ public class DragonFlyManager : IPondManager
         // 計算蜻蜓下的能量
         int effect = CalcCropEnergy(cropInfo);
         // 表前端本地變數
-        Singleton<EnergyManager>.Instance.fishEnergyIncreased[4] = effect;
+        Singleton<EnergyManager>.Instance.fishEnergyIncreased[(int)GetPondType()] = effect;
         // 表實質值變數
         Singleton<EnergyManager>.Instance.FishEnergy += effect;
 
         // 蜻蜓的動畫特效
         foreach (DragonFly dragonfly in _dragonflies)
         {
-            dragonfly.GetComponent<DragonFly>().playDragonFlyEnergyParticle();
+            dragonfly.playDragonFlyEnergyParticle();
         }
     }
 
@@ -103,7 +101,7 @@ public class DragonFlyManager : IPondManager
 
         foreach (DragonFly dragonfly in _dragonflies)
         {
-            dragonfly.GetComponent<DragonFly>().playDragonFlyEnergyParticle();
+            dragonfly.playDragonFlyEnergyParticle();
         }
     }
 
@@ -113,8 +111,7 @@ public class DragonFlyManager : IPondManager
     {
         // Level must be between 1 and CropEnergys.Length. Both crop methods return early at level
         // 0.
-        int cropEnergy = info.CropEnergys[Level - 1];
-        return cropEnergy;
+        return info.CropEnergys[Level - 1];
     }
 
 }

@@ -30,8 +30,7 @@ public class MushroomManager : Singleton<MushroomManager>
             if (MushroomLevel <= 0) return 0;
 
             // 当前植物能量产量 = 种植默认产量 * 每次升级产量提升比率 ^ (蘑菇等级 - 1)
-            int energy = (int)(Instance.CropInfo.CropDefaultEnergy * Mathf.Pow(Instance.CropInfo.CropUpEnergyPerStage, MushroomLevel - 1));
-            return energy;
+            return (int)(_cropInfo.CropDefaultEnergy * Mathf.Pow(_cropInfo.CropUpEnergyPerStage, MushroomLevel - 1));
         }
     }
 

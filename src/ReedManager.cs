@@ -28,8 +28,7 @@ public class ReedManager : Singleton<ReedManager>
 
             // Example: default 10, ratio 2, level 3 gives 10 * 2^2 = 40 per crop and a cap of
             // 9600.
-            int energy = (int)(_cropInfo.CropDefaultEnergy * Mathf.Pow(_cropInfo.CropUpEnergyPerStage, ReedLevel - 1));
-            return energy;
+            return (int)(_cropInfo.CropDefaultEnergy * Mathf.Pow(_cropInfo.CropUpEnergyPerStage, ReedLevel - 1));
         }
     }
 

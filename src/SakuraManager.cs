@@ -26,8 +26,7 @@ public class SakuraManager : Singleton<SakuraManager>
             if (SakuraLevel <= 0) return 0;
 
             // 當前植物能量產量 = 種植默認產量 * 每次升級產量提升比率 ^ (櫻花等級 - 1)
-            int energy = (int)(_cropInfo.CropDefaultEnergy * Mathf.Pow(_cropInfo.CropUpEnergyPerStage, SakuraLevel - 1));
-            return energy;
+            return (int)(_cropInfo.CropDefaultEnergy * Mathf.Pow(_cropInfo.CropUpEnergyPerStage, SakuraLevel - 1));
         }
     }
 

@@ -9,7 +9,6 @@ public class SprayManager : Singleton<SprayManager>
         ps = GetComponent<ParticleSystem>();
         ps.Stop();
         ParticleSystem.EmissionModule e = ps.emission;
-        var mm = ps.main;
         e.enabled = true;
     }
 

@@ -117,7 +117,7 @@ public class WaterWheel : Singleton<WaterWheel>
 
     void OnMouseDown()
     {
-        if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject ())
+        if (EventSystem.current.IsPointerOverGameObject ())
 			return;
 
 		if (GameManager.Instance.State != EnumGameState.WaterWheel)
